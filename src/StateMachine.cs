@@ -113,7 +113,7 @@ public class StateMachine : MonoBehaviour
     /// </summary>
     public static float Snap(float value)
     {
-        float reste = (value + 10.0f) % SNAP_VALUE;
+        float reste = value % SNAP_VALUE;
         return value - reste + 10.0f;
 
     }
