@@ -111,8 +111,8 @@ public class Shape : MonoBehaviour
         int x = (int)(StateMachine.Snap(transform.position.x) / 20);
         int y = (int)(StateMachine.Snap(transform.position.y) / 20);
         // Rounds the z angle to the nearest 45-degree step from 0 to 7; for example 100 degrees
-        // gives (100+22.5)/45 = 2.72, so 2.
-        int rot = (int)((transform.localRotation.eulerAngles.z + 22.5f) / 45);
+        // gives (100+22.5)/45 = 2.72, so 2, and an angle just under 360 gives 0.
+        int rot = (int)((transform.localRotation.eulerAngles.z + 22.5f) / 45) % 8;
         return x + ":" + y + ":" + rot;
     }
 }

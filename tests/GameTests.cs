@@ -110,6 +110,10 @@ public class GameTests
         Run(scene, "up", "wait 0.5", "down", "up");
         Assert.Equal("7:7:1", scene.game.shapes[0].Status());
 
+        // Eight turns of 45 degrees can leave the angle just under 360 in the engine's floats.
+        scene.game.shapes[0].transform.localRotation = Quaternion.Euler(0, 0, 359.99f);
+        Assert.Equal("7:7:0", scene.game.shapes[0].Status());
+
         // The SetAngle piece runs through its allowed angles and wraps.
         Run(scene, "move 150 630", "down", "up");
         foreach (float angle in new[] { 45f, 90f, 135f, 0f })
