@@ -108,8 +108,8 @@ public class Shape : MonoBehaviour
     public string Status()
     {
         // Grid cell of the snapped position; for example x 1130 snaps to 1130 and gives cell 56.
-        int x = (int)(StateMachine.Snap(transform.position.x) / 20);
-        int y = (int)(StateMachine.Snap(transform.position.y) / 20);
+        int x = (int)(StateMachine.Snap(transform.position.x) / StateMachine.SNAP_VALUE);
+        int y = (int)(StateMachine.Snap(transform.position.y) / StateMachine.SNAP_VALUE);
         // Rounds the z angle to the nearest 45-degree step from 0 to 7; for example 100 degrees
         // gives (100+22.5)/45 = 2.72, so 2, and an angle just under 360 gives 0.
         int rot = (int)((transform.localRotation.eulerAngles.z + 22.5f) / 45) % 8;
